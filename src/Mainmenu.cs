@@ -128,7 +128,6 @@ public class Mainmenu : MonoBehaviour
             // 1200 seconds is a 20 minute cooldown, matching the starting text below.
             time = 1200;
             timerText.text = "Time Left: 20:00:000";
-            InvokeRepeating("UpdateTimer", 0f, 0.01667f);
         }
     }
     /// <summary>
