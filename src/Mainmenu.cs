@@ -513,10 +513,8 @@ public class Mainmenu : MonoBehaviour
                 time -= Time.deltaTime;
 
                 string minutes = Mathf.Floor(time / 60).ToString("00");
-                // Seconds and fraction are formatted from the float, so "00" rounds rather than
-                // truncates.
-                string seconds = (time % 60).ToString("00");
-                string fraction = (time * 100 % 100).ToString("00");
+                string seconds = Mathf.Floor(time % 60).ToString("00");
+                string fraction = Mathf.Floor(time * 100 % 100).ToString("00");
 
                 timerText.text = "Time Left: " + minutes + ":" + seconds + ":" + fraction;
             }

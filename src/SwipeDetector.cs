@@ -54,8 +54,7 @@ public class SwipeDetector : MonoBehaviour
     void regncoins()
     {
         pengelager = Poengsum;
-        // Strictly greater, so a score of exactly 15 still earns no coin.
-        while (pengelager > 15)
+        while (pengelager >= 15)
         {
             coins++;
             coinrun++;
