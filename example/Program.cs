@@ -5,7 +5,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,7 +16,6 @@ public static class Host
     public static void Main()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        Console.InputEncoding = Console.OutputEncoding = Encoding.UTF8;
         Register();
         SceneManager.LoadScene(Menu);
         Run(0.1f);
