@@ -21,14 +21,14 @@ public static class Host
         Run(0.1f);
         Print();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while ((line = Console.ReadLine()?.Trim()) != null)
         {
-            if (line.Trim() == "")
+            if (line == "")
             {
                 continue;
             }
-            Console.WriteLine("> " + line.Trim());
-            Command(line.Trim());
+            Console.WriteLine("> " + line);
+            Command(line);
             Run(0.1f);
             Print();
         }
@@ -120,8 +120,8 @@ public static class Host
         }
         else if (words.Length == 3 && words[0] == "set")
         {
-            MonoBehaviour behaviour = Behaviours().FirstOrDefault(b => b.GetType().GetField(words[1]) != null);
-            FieldInfo field = behaviour?.GetType().GetField(words[1]);
+            (MonoBehaviour behaviour, FieldInfo field) = Behaviours().Select(b => (b, b.GetType().GetField(words[1])))
+                .FirstOrDefault(found => found.Item2 != null);
             if (field == null)
             {
                 Console.WriteLine("unknown field: " + words[1]);
@@ -139,13 +139,14 @@ public static class Host
         else
         {
             BindingFlags buttons = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-            MonoBehaviour behaviour = Behaviours().FirstOrDefault(b => b.GetType().GetMethod(line, buttons, Type.EmptyTypes) != null);
-            if (behaviour == null)
+            (MonoBehaviour behaviour, MethodInfo button) = Behaviours().Select(b => (b, b.GetType().GetMethod(line, buttons, Type.EmptyTypes)))
+                .FirstOrDefault(found => found.Item2 != null);
+            if (button == null)
             {
                 Console.WriteLine("unknown command: " + line);
                 return;
             }
-            behaviour.GetType().GetMethod(line, buttons, Type.EmptyTypes).Invoke(behaviour, null);
+            button.Invoke(behaviour, null);
         }
     }
 
