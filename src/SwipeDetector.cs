@@ -90,9 +90,9 @@ public class SwipeDetector : MonoBehaviour
         }
         health_text.text = "health:" + health.ToString();
         score.text = ((int)Poengsum).ToString();
-        // Score rate scales with timeScale; each upgradTT level adds a quarter of the base rate.
-        // At level 4 it is 0.012 + 0.012 = 0.024 per frame.
-        Poengsum = Poengsum + 0.012f * Time.timeScale + 0.003f * Time.timeScale * scoremultitid;
+        // Score rate per second scales with timeScale through deltaTime; each upgradTT level adds a
+        // quarter of the base rate. At level 4 it is 0.72 + 0.72 = 1.44 a second (0.024 a frame at 60).
+        Poengsum = Poengsum + 0.72f * Time.deltaTime + 0.18f * Time.deltaTime * scoremultitid;
         if (mistetLiv)
         {
             

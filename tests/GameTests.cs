@@ -41,7 +41,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void ScoreGrowsEachFrameWithUpgradTTAndTimeScale()
+    public void ScoreGrowsEachSecondWithUpgradTTAndTimeScale()
     {
         PlayerPrefs.SetInt("upgradTT", 4);
         SwipeDetector player = LoadGame();
@@ -54,6 +54,12 @@ public class GameTests : SceneTest
         Host.Run(1);
         Assert.Equal(60 * 0.012f, player.Poengsum - before, 3);
         Assert.Equal(((int)player.Poengsum).ToString(), player.score.text);
+        before = player.Poengsum;
+        for (int frame = 0; frame < 120; frame++)
+        {
+            Engine.Frame(1 / 120f);
+        }
+        Assert.Equal(60 * 0.012f, player.Poengsum - before, 3);
     }
 
     [Fact]
