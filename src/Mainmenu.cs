@@ -61,7 +61,6 @@ public class Mainmenu : MonoBehaviour
             // levels 2, 1, 0, 3 it is 15 * 7 = 105.
             coins += 15 * (upgradC + upgradTT + upgradTM + upgradSCD + 1);
             StartCoundownTimer();
-            result = ShowResult.Skipped;
         }
     }
     /// <summary>

@@ -193,7 +193,6 @@ public class SwipeDetector : MonoBehaviour
                 checkSwipe();
             }
         }
-        AnimatorStateInfo currentState = anim.GetCurrentAnimatorStateInfo(0);
     }
 
     /// <summary>

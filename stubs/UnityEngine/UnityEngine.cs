@@ -219,11 +219,6 @@ namespace UnityEngine
 
         public static int StringToHash(string name) => name.GetHashCode();
         public void SetTrigger(int id) => triggers.Add(id);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
-    }
-
-    public struct AnimatorStateInfo
-    {
     }
 
     public class BoxCollider2D : Component
