@@ -48,8 +48,8 @@ public class SwipeDetector : MonoBehaviour
     }
     /// <summary>
     /// Converts score to coins: one coin per full 15 points, plus a bonus coin whenever upgradC
-    /// levels accumulate to 5. With score 50 and upgradC 2, three coins plus none extra (bonus
-    /// reaches 6 on the third coin, giving one extra), so four coins.
+    /// levels accumulate to 5. With score 50 and upgradC 2 that is three coins, and the bonus
+    /// reaches 6 on the third, giving one extra: four coins.
     /// </summary>
     void regncoins()
     {
@@ -163,8 +163,8 @@ public class SwipeDetector : MonoBehaviour
         {
             anim.SetTrigger(Hit);
             slå = false;
-            // Cooldown is stretched by the inverse timeScale, so it stays constant in unscaled
-            // time; at timeScale 0 this divides by zero and gives infinity.
+            // The cooldown is divided by timeScale; at timeScale 0 this divides by zero and gives
+            // infinity.
             NesteSlå = Time.time + slåCD * (1 / Time.timeScale);
            
         }
